@@ -1,0 +1,28 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class PlayerBetClick : MonoBehaviour {
+    private Button betClick;
+    private ScoreManager scoreManager;
+
+    // Use this for initialization
+    void Start () {
+        betClick = GetComponent<Button>() as Button;
+        betClick.onClick.AddListener(onBetClick);
+
+    }
+
+    private void onBetClick(){
+
+        scoreManager = FindObjectOfType<ScoreManager>();
+        scoreManager.clearTemDices();
+
+        GetComponent<Image>().gameObject.SetActive(true);
+
+        Transform transform = this.transform.parent;
+   
+        string playerName = transform.gameObject.name;
+        PokerChips pokerChips = PokerChips.Instance();
+        pokerChips.Init(playerName);
+	} 
+}
