@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class LanguageManager {
+    private static LanguageManager languageManager;
+
+    public static LanguageManager getInstance() {
+        if (languageManager == null) {
+            languageManager = new LanguageManager();
+        }
+        return languageManager;
+    }
+
+    public string guideCickToBet() {
+        if (Application.systemLanguage == SystemLanguage.Vietnamese) {
+            return "Nhấn để đặt cược";
+        }
+        return "Click to bet";
+    }
+}
