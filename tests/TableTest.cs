@@ -56,4 +56,12 @@ public class TableTest {
         Assert.Equal("Lan | win " + win + " | \"\" | 1 [cua]" + (cua > 0 ? "*" : "") + " 500 [nai]" + (nai > 0 ? "*" : "") + "\n"
             + "Minh | win 0 | \"\" |\ndice: " + string.Join(" ", rolled) + "\n\n", screen);
     }
+
+    [Fact]
+    public void EscapeOpensTheExitDialogAndOkQuits() {
+        Assert.Equal("exit dialog: okButton cancelButton\n\n", Play("key Escape"));
+        Assert.Equal("\n", Play("click cancelButton"));
+        Play("key Escape", "click okButton");
+        Assert.True(Engine.quit);
+    }
 }
