@@ -191,13 +191,6 @@ namespace UnityEngine {
             MethodInfo method = GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (method != null) method.Invoke(this, null);
         }
-
-        internal override Component Clone() {
-            MonoBehaviour copy = (MonoBehaviour)base.Clone();
-            copy.awake = copy.started = false;
-            copy.routines = new List<KeyValuePair<IEnumerator, float>>();
-            return copy;
-        }
     }
 
     // The scene and the player loop: the host builds the scene, then calls Frame.
@@ -221,7 +214,6 @@ namespace UnityEngine {
         public static void Clear() {
             foreach (Transform root in roots.ToList()) Object.Destroy(root.gameObject);
             time = 0;
-            keyDown = KeyCode.None;
             quit = false;
         }
 
