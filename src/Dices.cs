@@ -17,7 +17,7 @@ public class Dices : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {		
-		diceSound = GetComponent<AudioSource>() as AudioSource;
+		diceSound = GetComponent<AudioSource>();
 	}
 
 	// Update is called once per frame
@@ -51,17 +51,17 @@ public class Dices : MonoBehaviour {
 			new Vector3(UnityEngine.Random.Range(-2f, 2f), 
                         UnityEngine.Random.Range(8f, 16f), 
                         UnityEngine.Random.Range(-7f, -4f)),
-		                    Quaternion.identity) as GameObject;
+		                    Quaternion.identity);
 		dice2 = Instantiate (dicePrefab, 
 			new Vector3(UnityEngine.Random.Range(-2f, 2f), 
                         UnityEngine.Random.Range(8f, 16f), 
                         UnityEngine.Random.Range(-7f, -4f)), 
-		                    Quaternion.identity) as GameObject;
+		                    Quaternion.identity);
 		dice3 = Instantiate(dicePrefab, 
 			new Vector3(UnityEngine.Random.Range(-2f, 2f), 
                         UnityEngine.Random.Range(8f, 16f), 
                         UnityEngine.Random.Range(-7f, -4f)),
-		                    Quaternion.identity) as GameObject;
+		                    Quaternion.identity);
 
 		dice1.name = "dice1";
 		dice2.name = "dice2";

@@ -62,7 +62,7 @@ public class ListManager : MonoBehaviour {
                 playerItem.transform.Find("betName").GetComponent<Button>().GetComponentInChildren<Text>().text = playerName;
                 //load win money
                 playerItem.transform.Find("win_score").GetComponent<Text>().text = scoreManager.getWinMoney(playerName).ToString();
-                ((Text)playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>()).enabled = true;
+                playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().enabled = true;
                 if(sum == 1 && PlayerPrefs.GetInt("click2bet", 0) == 0){
                     Debug.Log(LanguageManager.getInstance().guideCickToBet());
                     PlayerPrefs.SetInt("click2bet", 1);
@@ -87,7 +87,7 @@ public class ListManager : MonoBehaviour {
                 {
                     foreach (String b in bet)
                     {
-                        ((Text)playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>()).enabled = false;
+                        playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().enabled = false;
                         Transform parentBet = playerItem.transform.Find("BetLayer");
                         GameObject bi = Instantiate(betItemPrefab);
                         bi.name = b;
@@ -98,7 +98,7 @@ public class ListManager : MonoBehaviour {
                         bi.transform.Find("money").GetComponent<Text>().text = scoreManager.getBetMoney(playerName,b).ToString();
                         Sprite oldSprite = bi.transform.Find("Image").GetComponent<Image>().sprite;
                         if (scoreManager.highLightList(b)){
-                            Image ig = bi.AddComponent<Image>() as Image;
+                            Image ig = bi.AddComponent<Image>();
                             ig.color = Color.yellow;
                         }
                         if (b.Equals("bau"))

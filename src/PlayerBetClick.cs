@@ -7,7 +7,7 @@ public class PlayerBetClick : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        betClick = GetComponent<Button>() as Button;
+        betClick = GetComponent<Button>();
         betClick.onClick.AddListener(onBetClick);
 
     }
