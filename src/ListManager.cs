@@ -96,7 +96,6 @@ public class ListManager : MonoBehaviour {
                         RectTransform rt = bi.transform as RectTransform;
                         rt.sizeDelta = new Vector2(22, bi.transform.GetComponent<RectTransform>().rect.height);
                         bi.transform.Find("money").GetComponent<Text>().text = scoreManager.getBetMoney(playerName,b).ToString();
-                        Sprite oldSprite = bi.transform.Find("Image").GetComponent<Image>().sprite;
                         if (scoreManager.highLightList(b)){
                             Image ig = bi.AddComponent<Image>();
                             ig.color = Color.yellow;

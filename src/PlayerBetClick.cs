@@ -19,9 +19,7 @@ public class PlayerBetClick : MonoBehaviour {
 
         GetComponent<Image>().gameObject.SetActive(true);
 
-        Transform transform = this.transform.parent;
-   
-        string playerName = transform.gameObject.name;
+        string playerName = transform.parent.gameObject.name;
         PokerChips pokerChips = PokerChips.Instance();
         pokerChips.Init(playerName);
 	} 
