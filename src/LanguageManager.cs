@@ -10,7 +10,7 @@ public class LanguageManager {
         return languageManager;
     }
 
-    public string guideCickToBet() {
+    public string guideClickToBet() {
         if (Application.systemLanguage == SystemLanguage.Vietnamese) {
             return "Nhấn để đặt cược";
         }

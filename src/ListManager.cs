@@ -64,9 +64,9 @@ public class ListManager : MonoBehaviour {
                 playerItem.transform.Find("win_score").GetComponent<Text>().text = scoreManager.getWinMoney(playerName).ToString();
                 playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().enabled = true;
                 if(sum == 1 && PlayerPrefs.GetInt("click2bet", 0) == 0){
-                    Debug.Log(LanguageManager.getInstance().guideCickToBet());
+                    Debug.Log(LanguageManager.getInstance().guideClickToBet());
                     PlayerPrefs.SetInt("click2bet", 1);
-                    playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().text = LanguageManager.getInstance().guideCickToBet();
+                    playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().text = LanguageManager.getInstance().guideClickToBet();
                 }else{
                     playerItem.transform.Find("betBtn").GetComponent<Button>().GetComponentInChildren<Text>().text = String.Empty;
                 }

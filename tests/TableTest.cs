@@ -20,7 +20,7 @@ public class TableTest {
 
     [Fact]
     public void AddedPlayersShowAsRowsUntilTheListIsFull() {
-        Assert.StartsWith("Lan | win 0 | \"" + LanguageManager.getInstance().guideCickToBet() + "\" |\n", Play("add Lan"));
+        Assert.StartsWith("Lan | win 0 | \"" + LanguageManager.getInstance().guideClickToBet() + "\" |\n", Play("add Lan"));
         Assert.StartsWith("Lan | win 0 | \"\" |\nMinh | win 0 | \"\" |\n\n", Play("add Minh"));
 
         Play("add A", "add B", "add C", "add D");
