@@ -75,9 +75,9 @@ public class ListManager : MonoBehaviour {
                 String[] bet = scoreManager.getBetNames(playerName);
                 int count = bet.Length;
                 if(count > 3){
-                    float defaultWidthBetItemPrefab = playerItem.transform.GetComponent<RectTransform>().sizeDelta.x;
-                    float defaultHeightBetItemPrefab = playerItem.transform.GetComponent<RectTransform>().sizeDelta.y;
-                    playerItem.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(defaultWidthBetItemPrefab, defaultHeightBetItemPrefab*2);
+                    float defaultWidthPlayerItem = playerItem.transform.GetComponent<RectTransform>().sizeDelta.x;
+                    float defaultHeightPlayerItem = playerItem.transform.GetComponent<RectTransform>().sizeDelta.y;
+                    playerItem.transform.GetComponent<RectTransform>().sizeDelta = new Vector2(defaultWidthPlayerItem, defaultHeightPlayerItem*2);
                 }
                 if(count == 0){
                     GameObject betLayout = playerItem.transform.Find("BetLayer").gameObject;
